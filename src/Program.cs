@@ -1,0 +1,15 @@
+using System;
+using System.Windows.Forms;
+
+namespace DerbyFacialConventor {
+    class Program {
+        [STAThread]
+        static void Main() {
+            // These application-wide settings must be applied before the first form is created.
+            Application.SetHighDpiMode(HighDpiMode.SystemAware);
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new DerbyVMDConvetor());
+        }
+    }
+}

@@ -1,0 +1,112 @@
+using System;
+using System.IO;
+using Newtonsoft;
+using Newtonsoft.Json;
+using System.Numerics;
+using Newtonsoft.Json.Linq;
+
+namespace DerbyFacialConventor
+{
+    /// <summary>
+    /// Builds the clipboard text: for each face group, one Morph line followed by one BoneMorph
+    /// line per entry in _trsArray.
+    /// </summary>
+    class Writer
+    {
+        public string Convent(string path, int Part, Vector3 TraScale, Vector3 RotScale)
+        {
+            string tag = "";
+            string inData = "";
+            // Part selects both the JSON array to read and the morph name prefix.
+            switch (Part)
+            {
+                case 0:
+                    tag = "_eyebrowTarget";
+                    inData = "Ebrow";
+                    break;
+                case 1:
+                    tag = "_eyeTarget";
+                    inData = "Eye";
+                    break;
+                case 2:
+                    tag = "_mouthTarget";
+                    inData = "Mouth";
+                    break;
+
+                default:
+                    tag = "_eyebrowTarget";
+                    inData = "Ebrow";
+                    break;
+            }
+
+
+            string str = "";
+            string text = File.ReadAllText(path);
+            JObject o = (JObject)JsonConvert.DeserializeObject(text);
+            // The caller treats the empty string as an invalid file.
+            if(o == null)
+            {
+                return "";
+            }
+            var p = o[tag] as JArray;
+            if (p == null)
+            {
+                return "";
+            }
+
+            for (int i = 0; i < p.Count; i++)
+            {
+
+                var m = (JArray)p[i]["_faceGroupInfo"];
+                for (int j = 0; j < m.Count; j++)
+                {
+                    // With two groups, index 3 of Eye gives "Eye_3_R" for j 0 and "Eye_3_L" for j
+                    // 1. A single group has no suffix.
+                    string preStr =
+                        "Morph," +
+                        "\"" + inData + "_" + i + (m.Count > 1 ? (j == 0 ? "_R" : "_L") : "") + "\"," +
+                         "\"\"," +
+                        Convert.ToString(Part + 1) + ",2\n";
+                    str += preStr;
+
+                    var k = (JArray)m[j]["_trsArray"];
+                    for (int l = 0; l < k.Count; l++)
+                    {
+                        string path1 = k[l]["_path"].ToString();
+                        Vector3 posOff;
+                        posOff.X = Convert.ToSingle(k[l]["_position"]["x"]);
+                        posOff.Y = Convert.ToSingle(k[l]["_position"]["y"]);
+                        posOff.Z = Convert.ToSingle(k[l]["_position"]["z"]);
+
+                        Vector3 rotOff;
+                        rotOff.X = Convert.ToSingle(k[l]["_rotation"]["x"]);
+                        rotOff.Y = Convert.ToSingle(k[l]["_rotation"]["y"]);
+                        rotOff.Z = Convert.ToSingle(k[l]["_rotation"]["z"]);
+
+                        // Scaling is per component: position (0.2, 0, 0.5) with scale (2, 1, 0)
+                        // becomes (0.4, 0, 0).
+                        posOff = new Vector3(posOff.X * TraScale.X, posOff.Y * TraScale.Y, posOff.Z * TraScale.Z);
+                        rotOff = new Vector3(rotOff.X * RotScale.X, rotOff.Y * RotScale.Y, rotOff.Z * RotScale.Z);
+
+                        // The name matches the Morph line written above, which ties this bone
+                        // entry to it. Numbers follow the current culture's format.
+                        str += "BoneMorph,"
+                            + "\"" + inData + "_" + i + (m.Count > 1 ? (j == 0 ? "_R" : "_L") : "") + "\","
+                            + "\"" + path1 + "\"," + posOff.X.ToString() + "," +
+                        posOff.Y.ToString() + "," +
+                        posOff.Z.ToString() + "," +
+                        rotOff.X.ToString() + "," +
+                        rotOff.Y.ToString() + "," +
+                        rotOff.Z.ToString();
+                        // Only the very last bone line has no trailing newline.
+                        if (!(i == p.Count - 1 && j == m.Count - 1 && l == k.Count - 1))
+                        {
+                            str += "\n";
+                        }
+                    }
+                }
+            }
+            return str;
+        }
+    }
+}
