@@ -42,7 +42,15 @@ namespace DerbyFacialConventor
 
             string str = "";
             string text = File.ReadAllText(path);
-            JObject o = (JObject)JsonConvert.DeserializeObject(text);
+            JObject o;
+            try
+            {
+                o = JsonConvert.DeserializeObject(text) as JObject;
+            }
+            catch (JsonReaderException)
+            {
+                return "";
+            }
             // The caller treats the empty string as an invalid file.
             if(o == null)
             {

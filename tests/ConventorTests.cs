@@ -68,6 +68,8 @@ namespace DerbyFacialConventor.Tests
         [Theory]
         [InlineData("")]
         [InlineData("{\"_mouthTarget\":[]}")]
+        [InlineData("not json")]
+        [InlineData("[{\"_eyeTarget\":[]}]")]
         public void FileWithoutChosenPartGivesEmptyText(string json)
         {
             Assert.Equal("", Convent(json, 1, Vector3.One, Vector3.One));
