@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Globalization;
 using Newtonsoft;
 using Newtonsoft.Json;
 using System.Numerics;
@@ -97,15 +98,15 @@ namespace DerbyFacialConventor
                         rotOff = new Vector3(rotOff.X * RotScale.X, rotOff.Y * RotScale.Y, rotOff.Z * RotScale.Z);
 
                         // The name matches the Morph line written above, which ties this bone
-                        // entry to it. Numbers follow the current culture's format.
+                        // entry to it. Numbers use a decimal point whatever the culture.
                         str += "BoneMorph,"
                             + "\"" + inData + "_" + i + (m.Count > 1 ? (j == 0 ? "_R" : "_L") : "") + "\","
-                            + "\"" + path1 + "\"," + posOff.X.ToString() + "," +
-                        posOff.Y.ToString() + "," +
-                        posOff.Z.ToString() + "," +
-                        rotOff.X.ToString() + "," +
-                        rotOff.Y.ToString() + "," +
-                        rotOff.Z.ToString();
+                            + "\"" + path1 + "\"," + posOff.X.ToString(CultureInfo.InvariantCulture) + "," +
+                        posOff.Y.ToString(CultureInfo.InvariantCulture) + "," +
+                        posOff.Z.ToString(CultureInfo.InvariantCulture) + "," +
+                        rotOff.X.ToString(CultureInfo.InvariantCulture) + "," +
+                        rotOff.Y.ToString(CultureInfo.InvariantCulture) + "," +
+                        rotOff.Z.ToString(CultureInfo.InvariantCulture);
                         // Only the very last bone line has no trailing newline.
                         if (!(i == p.Count - 1 && j == m.Count - 1 && l == k.Count - 1))
                         {

@@ -8,7 +8,7 @@ namespace DerbyFacialConventor.Tests
 {
     public class ConventorTests
     {
-        // Writer formats numbers with the current culture.
+        // Bone writes its numbers with the current culture.
         public ConventorTests()
         {
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
@@ -49,6 +49,9 @@ namespace DerbyFacialConventor.Tests
                 + "BoneMorph,\"Eye_0_R\",\"lid_R\",2,2,0,3,1,2\n"
                 + "Morph,\"Eye_0_L\",\"\",2,2\n"
                 + "BoneMorph,\"Eye_0_L\",\"eye_L\",-0.4,1,0,0.5,0.5,-0.4", s);
+
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Assert.Equal(s, Convent(json, 1, new Vector3(2, 1, 0), new Vector3(1, 0.5f, 2)));
         }
 
         [Theory]
