@@ -26,7 +26,6 @@ namespace DerbyFacialConventor
         private System.Windows.Forms.TextBox RotX;
         private System.Windows.Forms.TextBox RotY;
         private System.Windows.Forms.Label label3;
-        private System.Windows.Forms.TextBox textBox6;
         private System.Windows.Forms.ComboBox PartBox;
         private System.Windows.Forms.Label label4;
         private TextBox RotZ;
@@ -166,10 +165,7 @@ namespace DerbyFacialConventor
             CurROT.Y = res;
         }
 
-        /// <summary>
-        /// Wired to RotZ despite its name, and reads RotZ.
-        /// </summary>
-        private void textBox6_TextChanged(object sender, EventArgs e)
+        private void RotZ_TextChanged(object sender, EventArgs e)
         {
             float res = 0;
             try
@@ -297,7 +293,7 @@ namespace DerbyFacialConventor
             this.RotZ.Name = "RotZ";
             this.RotZ.Size = new System.Drawing.Size(49, 23);
             this.RotZ.TabIndex = 1;
-            this.RotZ.TextChanged += new System.EventHandler(this.textBox6_TextChanged);
+            this.RotZ.TextChanged += new System.EventHandler(this.RotZ_TextChanged);
             // 
             // PartBox
             // 
