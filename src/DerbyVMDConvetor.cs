@@ -35,8 +35,8 @@ namespace DerbyFacialConventor
             InitializeComponent();
             // A scale of 1 leaves offsets unchanged. Setting the box texts fires their handlers,
             // which parse the values back.
-            CurPOS = new System.Numerics.Vector3(1, 1, 1);
-            CurROT = new System.Numerics.Vector3(1, 1, 1);
+            CurPOS = Vector3.One;
+            CurROT = Vector3.One;
             PosX.Text = CurPOS.X.ToString();
             PosY.Text = CurPOS.Y.ToString();
             PosZ.Text = CurPOS.Z.ToString();
@@ -52,7 +52,7 @@ namespace DerbyFacialConventor
         private void DerbyVMDConvetor_DragDrop(object sender, DragEventArgs e)
         {
             // Only the first dropped file is converted; the rest are ignored.
-            var dataArray = ((System.Array)e.Data.GetData(DataFormats.FileDrop));
+            var dataArray = (Array)e.Data.GetData(DataFormats.FileDrop);
             var dataPath = dataArray.GetValue(0).ToString();
             Writer writer = new Writer();
 
