@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Globalization;
-using Newtonsoft;
 using Newtonsoft.Json;
 using System.Numerics;
 using Newtonsoft.Json.Linq;
@@ -71,12 +70,11 @@ namespace DerbyFacialConventor
                 {
                     // With two groups, index 3 of Eye gives "Eye_3_R" for j 0 and "Eye_3_L" for j
                     // 1. A single group has no suffix.
-                    string preStr =
+                    str +=
                         "Morph," +
                         "\"" + inData + "_" + i + (m.Count > 1 ? (j == 0 ? "_R" : "_L") : "") + "\"," +
                          "\"\"," +
                         Convert.ToString(Part + 1) + ",2\n";
-                    str += preStr;
 
                     var k = (JArray)m[j]["_trsArray"];
                     for (int l = 0; l < k.Count; l++)
