@@ -16,26 +16,26 @@ namespace DerbyFacialConventor
         public string Convent(string path, int Part, Vector3 TraScale, Vector3 RotScale)
         {
             string tag = "";
-            string inData = "";
+            string morphPrefix = "";
             // Part selects both the JSON array to read and the morph name prefix.
             switch (Part)
             {
                 case 0:
                     tag = "_eyebrowTarget";
-                    inData = "Ebrow";
+                    morphPrefix = "Ebrow";
                     break;
                 case 1:
                     tag = "_eyeTarget";
-                    inData = "Eye";
+                    morphPrefix = "Eye";
                     break;
                 case 2:
                     tag = "_mouthTarget";
-                    inData = "Mouth";
+                    morphPrefix = "Mouth";
                     break;
 
                 default:
                     tag = "_eyebrowTarget";
-                    inData = "Ebrow";
+                    morphPrefix = "Ebrow";
                     break;
             }
 
@@ -56,39 +56,39 @@ namespace DerbyFacialConventor
             {
                 return "";
             }
-            var p = o[tag] as JArray;
-            if (p == null)
+            var targets = o[tag] as JArray;
+            if (targets == null)
             {
                 return "";
             }
 
-            for (int i = 0; i < p.Count; i++)
+            for (int i = 0; i < targets.Count; i++)
             {
 
-                var m = (JArray)p[i]["_faceGroupInfo"];
-                for (int j = 0; j < m.Count; j++)
+                var groups = (JArray)targets[i]["_faceGroupInfo"];
+                for (int j = 0; j < groups.Count; j++)
                 {
                     // With two groups, index 3 of Eye gives "Eye_3_R" for j 0 and "Eye_3_L" for j
                     // 1. A single group has no suffix.
                     str +=
                         "Morph," +
-                        "\"" + inData + "_" + i + (m.Count > 1 ? (j == 0 ? "_R" : "_L") : "") + "\"," +
+                        "\"" + morphPrefix + "_" + i + (groups.Count > 1 ? (j == 0 ? "_R" : "_L") : "") + "\"," +
                          "\"\"," +
                         Convert.ToString(Part + 1) + ",2\n";
 
-                    var k = (JArray)m[j]["_trsArray"];
-                    for (int l = 0; l < k.Count; l++)
+                    var bones = (JArray)groups[j]["_trsArray"];
+                    for (int l = 0; l < bones.Count; l++)
                     {
-                        string path1 = k[l]["_path"].ToString();
+                        string bonePath = bones[l]["_path"].ToString();
                         Vector3 posOff;
-                        posOff.X = Convert.ToSingle(k[l]["_position"]["x"]);
-                        posOff.Y = Convert.ToSingle(k[l]["_position"]["y"]);
-                        posOff.Z = Convert.ToSingle(k[l]["_position"]["z"]);
+                        posOff.X = Convert.ToSingle(bones[l]["_position"]["x"]);
+                        posOff.Y = Convert.ToSingle(bones[l]["_position"]["y"]);
+                        posOff.Z = Convert.ToSingle(bones[l]["_position"]["z"]);
 
                         Vector3 rotOff;
-                        rotOff.X = Convert.ToSingle(k[l]["_rotation"]["x"]);
-                        rotOff.Y = Convert.ToSingle(k[l]["_rotation"]["y"]);
-                        rotOff.Z = Convert.ToSingle(k[l]["_rotation"]["z"]);
+                        rotOff.X = Convert.ToSingle(bones[l]["_rotation"]["x"]);
+                        rotOff.Y = Convert.ToSingle(bones[l]["_rotation"]["y"]);
+                        rotOff.Z = Convert.ToSingle(bones[l]["_rotation"]["z"]);
 
                         // Scaling is per component: position (0.2, 0, 0.5) with scale (2, 1, 0)
                         // becomes (0.4, 0, 0).
@@ -98,15 +98,15 @@ namespace DerbyFacialConventor
                         // The name matches the Morph line written above, which ties this bone
                         // entry to it. Numbers use a decimal point whatever the culture.
                         str += "BoneMorph,"
-                            + "\"" + inData + "_" + i + (m.Count > 1 ? (j == 0 ? "_R" : "_L") : "") + "\","
-                            + "\"" + path1 + "\"," + posOff.X.ToString(CultureInfo.InvariantCulture) + "," +
+                            + "\"" + morphPrefix + "_" + i + (groups.Count > 1 ? (j == 0 ? "_R" : "_L") : "") + "\","
+                            + "\"" + bonePath + "\"," + posOff.X.ToString(CultureInfo.InvariantCulture) + "," +
                         posOff.Y.ToString(CultureInfo.InvariantCulture) + "," +
                         posOff.Z.ToString(CultureInfo.InvariantCulture) + "," +
                         rotOff.X.ToString(CultureInfo.InvariantCulture) + "," +
                         rotOff.Y.ToString(CultureInfo.InvariantCulture) + "," +
                         rotOff.Z.ToString(CultureInfo.InvariantCulture);
                         // Only the very last bone line has no trailing newline.
-                        if (!(i == p.Count - 1 && j == m.Count - 1 && l == k.Count - 1))
+                        if (!(i == targets.Count - 1 && j == groups.Count - 1 && l == bones.Count - 1))
                         {
                             str += "\n";
                         }
